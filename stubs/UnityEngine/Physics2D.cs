@@ -1,0 +1,110 @@
+// Stand-in for the Unity engine (not rebuilt): 2D bodies, colliders and a simple physics step.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+    public class Rigidbody2D : Component {
+        public Vector2 velocity;
+        public float gravityScale = 1;
+        public bool simulated = true;
+    }
+
+    public abstract class Collider2D : Behaviour {
+        public bool isTrigger;
+        public Vector2 offset;
+        internal Vector2 Center => transform.TransformPoint(offset);
+        internal abstract bool Overlaps(Collider2D other);
+        internal abstract Vector2 ClosestPoint(Vector2 p);
+    }
+
+    public class CircleCollider2D : Collider2D {
+        public float radius = 0.5f;
+        internal float Radius => radius * transform.Scale;
+        internal override bool Overlaps(Collider2D other) => (Center - other.ClosestPoint(Center)).magnitude < Radius;
+        internal override Vector2 ClosestPoint(Vector2 p) {
+            Vector2 d = p - Center;
+            return d.magnitude <= Radius ? p : Center + d.normalized * Radius;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D {
+        public Vector2 size = Vector2.one;
+        internal Vector2 Half => size * (transform.Scale / 2);
+        internal override bool Overlaps(Collider2D other) {
+            if (other is BoxCollider2D b) {
+                return Math.Abs(Center.x - b.Center.x) < Half.x + b.Half.x && Math.Abs(Center.y - b.Center.y) < Half.y + b.Half.y;
+            }
+            return other.Overlaps(this);
+        }
+        internal override Vector2 ClosestPoint(Vector2 p) =>
+            new Vector2(Mathf.Clamp(p.x, Center.x - Half.x, Center.x + Half.x), Mathf.Clamp(p.y, Center.y - Half.y, Center.y + Half.y));
+    }
+
+    public struct ContactPoint2D {
+        public Vector2 point;
+    }
+
+    public class Collision2D {
+        public Collider2D collider;
+        public ContactPoint2D[] contacts;
+        public GameObject gameObject => collider.gameObject;
+    }
+
+    /// <summary>
+    /// Each frame a simulated body gets gravity and moves by its velocity; its colliders are tested
+    /// against every other enabled collider. A trigger on either side gives trigger messages;
+    /// otherwise collision messages, and the body stops where it touches.
+    /// </summary>
+    static class Physics2D {
+        internal static readonly HashSet<(Collider2D, Collider2D, bool trigger)> contacts = new HashSet<(Collider2D, Collider2D, bool)>();
+
+        internal static void Step(float dt) {
+            List<GameObject> live = EngineHost.Live().ToList();
+            List<Collider2D> colliders = live.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            var now = new HashSet<(Collider2D, Collider2D, bool)>();
+            foreach (Rigidbody2D body in live.SelectMany(g => g.components.OfType<Rigidbody2D>()).Where(b => b.simulated).ToList()) {
+                body.velocity.y -= 9.81f * body.gravityScale * dt;
+                Transform t = body.transform;
+                Vector3 from = t.position, to = from + (Vector3)(body.velocity * dt);
+                t.position = to;
+                List<Collider2D> own = colliders.Where(c => c.gameObject == body.gameObject).ToList();
+                List<Collider2D> others = colliders.Where(c => c.gameObject != body.gameObject).ToList();
+                var solids = new List<(Collider2D, Collider2D)>();
+                foreach (Collider2D a in own) {
+                    foreach (Collider2D b in others.Where(a.Overlaps)) {
+                        if (a.isTrigger || b.isTrigger) now.Add((a, b, true));
+                        else solids.Add((a, b));
+                    }
+                }
+                if (solids.Count == 0) continue;
+                // Stops the body where it first touches, found by halving the step.
+                Vector3 free = from;
+                for (int i = 0; i < 12; i++) {
+                    t.position = (free + to) / 2;
+                    if (solids.Any(p => p.Item1.Overlaps(p.Item2))) to = t.position;
+                    else free = t.position;
+                }
+                t.position = free;
+                body.velocity = Vector2.zero;
+                foreach (var (a, b) in solids) now.Add((a, b, false));
+            }
+            foreach (var p in now.Where(p => !contacts.Contains(p)).ToList()) Both(p, p.Item3 ? "OnTriggerEnter2D" : "OnCollisionEnter2D");
+            foreach (var p in now.Where(p => p.Item3).ToList()) Both(p, "OnTriggerStay2D");
+            foreach (var p in contacts.Where(p => !now.Contains(p) && p.Item1 && p.Item2).ToList()) Both(p, p.Item3 ? "OnTriggerExit2D" : "OnCollisionExit2D");
+            contacts.Clear();
+            contacts.UnionWith(now);
+        }
+
+        static void Both((Collider2D a, Collider2D b, bool trigger) p, string message) {
+            if (p.trigger) {
+                EngineHost.SendTo(p.a.gameObject, message, p.b);
+                EngineHost.SendTo(p.b.gameObject, message, p.a);
+                return;
+            }
+            var point = new[] { new ContactPoint2D { point = p.b.ClosestPoint(p.a.Center) } };
+            EngineHost.SendTo(p.a.gameObject, message, new Collision2D { collider = p.b, contacts = point });
+            EngineHost.SendTo(p.b.gameObject, message, new Collision2D { collider = p.a, contacts = point });
+        }
+    }
+}
