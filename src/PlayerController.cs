@@ -194,14 +194,11 @@ public class PlayerController : MonoBehaviour {
 
     /// <summary>
     /// A shield saves the player only when canSave is true. An obstacle hit can be saved, the
-    /// border cannot. The shield gives 2 s of invisibility and returns control after 0.2 s. Gravity
-    /// is switched off only before the first reborn.
+    /// border cannot. The shield gives 2 s of invisibility and returns control after 0.2 s. A death
+    /// switches gravity off only before the first reborn; a save leaves it as it was.
     /// </summary>
     public void PlayerOver(bool canSave, float ySpeed) {
         rbody2d.velocity = new Vector2(0, ySpeed);
-        if (!hasReborn) {
-            rbody2d.gravityScale = 0;
-        }
         invisibleTimes = 0;
         gc.RemoveCircleCol();
         canControl = false;
@@ -215,6 +212,9 @@ public class PlayerController : MonoBehaviour {
         }
 
         cf.ShortShake();
+        if (!hasReborn) {
+            rbody2d.gravityScale = 0;
+        }
 
         GetComponent<Collider2D>().isTrigger = true;
         gc.GameJudge();
@@ -348,7 +348,7 @@ public class PlayerController : MonoBehaviour {
         else if (character == ENUM_CHARACTER.NINJA || character == ENUM_CHARACTER.WARRIOR || character == ENUM_CHARACTER.PANDA) {
             Transform m_my = transform.GetChild(1);
             m_my.gameObject.SetActive(true);
-            ani.SetFloat("ColorNum", colorInt);
+            ani.SetFloat("colorNum", colorInt);
         }
     }
 
