@@ -4,6 +4,11 @@ using UnityEngine.UI;
 public class UsePnlBtn : MonoBehaviour {
 
     public PlayerController pc;
+
+    void OnEnable()
+    {
+        pc = GameObject.Find("Player").GetComponent<PlayerController>();
+    }
     public void UseCandy()
     {
         pc.GetSandyProp(5);
