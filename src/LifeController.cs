@@ -142,14 +142,13 @@ public class LifeController : MonoBehaviour
         }
         int sec = (dic["Hour"] * 60 + dic["Minute"]) * 60 + dic["Second"];
         Debug.Log("hour:" + dic["Hour"] + "minute:" + dic["Minute"] + "second:" + sec);
-        // One life per whole minute away, plus one more if the time exceeds the pending countdown.
-        // Example: 130 s away with 20 s left gives 2 + 1 lives and a new countdown of 60 - 110 =
-        // -50, cast to int.
-        int addNum = sec / 60;
+        // One life when the pending countdown runs out, plus one per further whole minute; less
+        // time away only shortens the countdown. Example: 130 s away with 20 s left gives 1 + 1
+        // lives and a new countdown of 60 - 110 % 60 = 10, cast to int.
+        int addNum = sec - nextLifeTime > 0 ? 1 + (int)(sec - nextLifeTime) / 60 : 0;
         int minus = sec % 60;
-        addNum += sec - nextLifeTime > 0 ? 1 : 0;
         float cold = (sec - nextLifeTime) > 0 ?
-            (60 - (sec - nextLifeTime)) : nextLifeTime - sec;
+            (60 - (sec - nextLifeTime) % 60) : nextLifeTime - sec;
         AddLife(addNum, (int)cold);
     }
     int AddLife(int _count, int _cold)
