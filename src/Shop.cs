@@ -148,7 +148,7 @@ public class Shop : MonoBehaviour {
 
     /// <summary>
     /// Pads the count to 4 digits and caps the display at 9999. Example: 37 becomes "0037". A value
-    /// of 0 makes count 0 and shows "00000". A negative value is not padded the same way.
+    /// of 0 counts as one digit and shows "0000". A negative value is not padded the same way.
     /// </summary>
     void RefreshCoin() {
         string tempstr = string.Empty;
@@ -158,7 +158,7 @@ public class Shop : MonoBehaviour {
             txtCoin.text = tempstr;
             return;
         }
-        int count = 0;
+        int count = getCoint == 0 ? 1 : 0;
         while (getCoint != 0) {
             getCoint = getCoint / 10;
             count++;
