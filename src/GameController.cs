@@ -768,6 +768,7 @@ public class GameController : MonoBehaviour {
             }
             if (gm != string.Empty)
             {
+                IniTalkingSdk.Instance.OnEvent(gm);
             }
         }
     }
