@@ -97,6 +97,8 @@ namespace UnityEngine {
         }
 
         static void Both((Collider2D a, Collider2D b, bool trigger) p, string message) {
+            // A contact whose collider an earlier message of this step turned off sends no more.
+            if (!message.EndsWith("Exit2D") && !(p.a.enabled && p.b.enabled && p.a && p.b)) return;
             if (p.trigger) {
                 EngineHost.SendTo(p.a.gameObject, message, p.b);
                 EngineHost.SendTo(p.b.gameObject, message, p.a);
