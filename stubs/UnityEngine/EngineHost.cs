@@ -302,7 +302,7 @@ namespace UnityEngine {
             bool script = typeof(MonoBehaviour).IsAssignableFrom(type);
             for (Type t = type; t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType) {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (f.IsNotSerialized) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (script && (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(f.FieldType))) continue;
                     yield return f;
                 }
