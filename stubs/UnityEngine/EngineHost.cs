@@ -100,8 +100,8 @@ namespace UnityEngine {
             Input.touches.Clear();
             if (nextDown) { pressTouch = nextTouch; pressTarget = nextTarget; pointerTarget = nextTarget; }
             else if (!nextUp) pointerTarget = null;
-            if (nextDown && pressTouch) Input.touches.Add(new Touch { phase = TouchPhase.Began, position = nextPos });
-            if (nextUp && pressTouch) Input.touches.Add(new Touch { phase = TouchPhase.Ended, position = nextPos });
+            if (nextDown && pressTouch) Input.touches.Add(new Touch { phase = TouchPhase.Began });
+            if (nextUp && pressTouch) Input.touches.Add(new Touch { phase = TouchPhase.Ended });
             nextDown = nextUp = false; nextKey = null;
         }
 
@@ -255,7 +255,6 @@ namespace UnityEngine {
         /// <summary>Destroys every object of the loaded scene, builds scene index, then Awake and OnEnable.</summary>
         static void LoadNow(int index) {
             pendingLoad = -1;
-            if (pendingAsync != null) pendingAsync.isDone = true;
             pendingAsync = null;
             foreach (GameObject root in objects.Where(g => g.transform.parent == null && g.sceneIndex >= 0).ToList()) DestroyNow(root);
             objects.RemoveAll(o => o.destroyed);

@@ -42,7 +42,6 @@ namespace UnityEngine {
         public int layer { get; set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
             this.name = name;
             transform = new Transform();

@@ -48,7 +48,6 @@ namespace UnityEngine {
     public class Collision2D {
         public Collider2D collider;
         public ContactPoint2D[] contacts;
-        public GameObject gameObject => collider.gameObject;
     }
 
     /// <summary>

@@ -21,7 +21,6 @@ namespace UnityEngine {
     public struct Touch {
         public TouchPhase phase;
         public int fingerId;
-        public Vector2 position;
     }
 
     public static class Input {
@@ -68,7 +67,6 @@ namespace UnityEngine {
 
     public class AsyncOperation : YieldInstruction {
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone { get; internal set; }
     }
 
     public static class Application {
