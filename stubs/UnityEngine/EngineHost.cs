@@ -79,13 +79,13 @@ namespace UnityEngine {
             SendPointerEvents();
             Each("Update", true, null);
             ResumeCoroutines(false);
-            foreach (var inv in invokes.Where(i => i.due <= Time.now + 1e-6).ToList()) {
+            foreach (var inv in invokes.Where(i => Due(i.due)).ToList()) {
                 invokes.Remove(inv);
                 if (inv.owner) Send(inv.owner, inv.method);
             }
             Each("LateUpdate", true, null);
             ResumeCoroutines(true);
-            foreach (var d in destroys.Where(d => d.due <= Time.now + 1e-6).ToList()) {
+            foreach (var d in destroys.Where(d => Due(d.due)).ToList()) {
                 destroys.Remove(d);
                 DestroyNow(d.obj);
             }
@@ -93,6 +93,9 @@ namespace UnityEngine {
             if (next >= 0) LoadNow(next);
             objects.RemoveAll(o => o.destroyed);
         }
+
+        /// <summary>Whether a time in game seconds has come, allowing for the sum of frame steps.</summary>
+        static bool Due(double due) => due <= Time.now + 1e-6;
 
         static void ApplyInput() {
             Input.mouseDown = nextDown; Input.mouseUp = nextUp; Input.key = nextKey;
@@ -219,7 +222,7 @@ namespace UnityEngine {
                 }
                 bool ready = co.wait switch {
                     WaitForEndOfFrame _ => endOfFrame,
-                    WaitForSeconds _ => !endOfFrame && Time.now >= co.due - 1e-6,
+                    WaitForSeconds _ => !endOfFrame && Due(co.due),
                     WaitUntil u => !endOfFrame && co.frame < frame && u.predicate(),
                     _ => !endOfFrame && co.frame < frame
                 };
