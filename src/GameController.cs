@@ -547,6 +547,7 @@ public class GameController : MonoBehaviour {
                 if (isInDouble)
                 {
                     uc.DoubleTwinkle(true);
+                    isInDouble = false;
                 }
                 StopAudioSound(5);
                 DealScore("MaxScoreProp");

@@ -54,4 +54,17 @@ public class FixedFaultTests
         Assert.False(Run("quit"));
         Assert.Contains("[event] 消耗1生命", Log);
     }
+
+    [Fact]
+    public void AGameOverDuringDoubleScoreEndsIt()
+    {
+        Game("PropBtn");
+        Run("click UseBtn", "click UseDoubleBtn");
+        Assert.True(TapUntil("RebornPnl"));
+        Run("click GiveUpRebornBtn", "wait 2", "click AgainBtn");
+        Assert.True(WaitFor("Player", 8));
+        Run("key F1");
+        Taps(5);
+        Assert.Equal("1", Text("ScoreTxt"));
+    }
 }
