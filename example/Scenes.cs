@@ -178,7 +178,7 @@ public static class Scenes
         borderBox.isTrigger = true;
         follow.m_Collider = borderBox;
 
-        GameObject grass = Obj("Grass", null, 0, -4.45f);
+        GameObject grass = Obj("Grass", null, 0, -4.42f);
         grass.AddComponent<SpriteRenderer>().sprite = new Sprite("Grass");
         grass.AddComponent<BoxCollider2D>().size = new Vector2(20, 2);
         grass.AddComponent<Grass>().tips = Obj("GrassTip", grass.transform, 0, 3);

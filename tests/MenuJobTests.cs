@@ -196,9 +196,12 @@ public class MenuJobTests
         EngineHost.Release(time.transform.position);
         EngineHost.Frame();
         Assert.Equal(Color.black, label.color);
-        Run("wait 0.1", "tap", "wait 1.5", "tap", "wait 0.2");
-        Assert.False(Shown("GrassTip"));
-        Run("wait 1.5");
-        Assert.True(Shown("GrassTip"));
+        for (int jump = 0; jump < 2; jump++)
+        {
+            Run("wait 0.1", "tap", "wait 0.2");
+            Assert.False(Shown("GrassTip"));
+            Run("wait 1.4");
+            Assert.True(Shown("GrassTip"));
+        }
     }
 }
