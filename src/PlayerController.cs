@@ -112,11 +112,10 @@ public class PlayerController : MonoBehaviour {
     }
 
     void Controll() {
-        // The touch is read through GetTouch(0), so a mouse click with no touch will reach
-        // IsPointerOverGameObject with that call.
+        // A touch is checked by its finger id; a mouse click with no touch by the mouse's, -1.
         if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)) {
             if (canControl) {
-                if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) {
+                if (EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1)) {
                     return;
                 }
 
@@ -332,8 +331,9 @@ public class PlayerController : MonoBehaviour {
 
     public void Dash() {
         // Stops any running Twinkle or AutoUp so they cannot restore gravity or control in the
-        // middle of a dash.
+        // middle of a dash; a blink stopped while the sprite is hidden shows it again.
         StopAllCoroutines();
+        m_SpriteRenderer.enabled = true;
         canControl = false;
         finshedDash = true;
         isDashing = true;
@@ -374,12 +374,14 @@ public class PlayerController : MonoBehaviour {
         rbody2d.gravityScale = 0;
 
         // The auto-rise lasts until only the 2 s blink window is left. Then control and gravity
-        // come back.
+        // come back, unless PlayerOver cut the invisibility to 0.
         while (invisibleTimes > invisibleTwinkleTime) {
             yield return new WaitForEndOfFrame();
         }
-        canControl = true;
-        rbody2d.gravityScale = 1.5f;
+        if (invisibleTimes > 0) {
+            canControl = true;
+            rbody2d.gravityScale = 1.5f;
+        }
         transform.GetChild(1).gameObject.SetActive(false);
         SetColor();
     }

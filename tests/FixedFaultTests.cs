@@ -67,4 +67,24 @@ public class FixedFaultTests
         Taps(5);
         Assert.Equal("1", Text("ScoreTxt"));
     }
+
+    [Fact]
+    public void AMouseClickWithNoTouchBouncesThePlayer()
+    {
+        Game("ChallengeBtn");
+        Run("swipe 360 360", "wait 0.1");
+        Assert.True(Body.simulated);
+        Assert.True(Body.velocity.y > 0);
+    }
+
+    [Fact]
+    public void ABombDeathDuringTheCandyRiseLeavesThePlayerWithoutControl()
+    {
+        Game("TimeBtn", 2, () => PlayerPrefs.SetString("LastCharacter", "ChaNinja"));
+        Run("tap", "wait 0.3");
+        Gc.bombList[0].transform.position = Player.transform.position;
+        Run("wait 0.1", "key F1", "wait 0.5");
+        Assert.False(Player.canControl);
+        Assert.Equal(0, Body.gravityScale);
+    }
 }
