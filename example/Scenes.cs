@@ -125,7 +125,6 @@ public static class Scenes
         GameObject shopPnl = Img("ShopPnl", canvas, 0, 0, false).gameObject;
         Shop shop = shopPnl.AddComponent<Shop>();
         Transform itemPnl = Obj("ItemPnl", shopPnl.transform, 0, 100).transform;
-        Img("ShopMask", shopPnl.transform, 0, 100);
         GameObject buyPnl = Img("BuyPnl", shopPnl.transform, 0, 0, false).gameObject;
         Label("BuyTxt", buyPnl.transform, 0, 50, "Buy?");
         Button("BuyBtn", buyPnl.transform, 0, -50);
@@ -147,7 +146,8 @@ public static class Scenes
             sell.spUnSelect = new Sprite(names[i]);
             sell.unlockSprite = new Sprite(names[i] + "Unlocked");
             item.GetComponent<Image>().sprite = sell.spUnSelect;
-            Img("Lock", item.transform, 0, 0);
+            Img("Shade", item.transform, 0, 0);
+            Img("Lock", item.transform, 0, 40);
             Label("PriceTxt", item.transform, 0, -80, "");
             shop.items.Add(item);
         }

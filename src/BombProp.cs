@@ -48,6 +48,7 @@ public class BombProp : MonoBehaviour
                 gc.PlayAudioSound(6);
 
                 bombInt = 0;
+                isBomb = true;
                 ani.SetInteger("BombInt", bombInt);
                 Destroy(gameObject, 0.8f);
                 gc.bombList.Remove(this);
@@ -90,8 +91,8 @@ public class BombProp : MonoBehaviour
             bombTime = 3.5f;
         }
 
-        // isBomb stops a contact explosion from repeating while the object waits 0.8 seconds to be
-        // destroyed.
+        // isBomb stops a contact explosion after either explosion, while the object waits 0.8
+        // seconds to be destroyed.
         if (dis < disToCircle  && !isBomb)
         {
             if(bombInt != 0)

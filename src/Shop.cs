@@ -140,7 +140,7 @@ public class Shop : MonoBehaviour {
         //遮罩层的关闭 或者 开启
         foreach (Button item in items) {
             item.transform.GetChild(0).gameObject.SetActive(PlayerPrefs.GetInt(item.name) == 1 ? false : true);
-            transform.GetChild(1).gameObject.SetActive(PlayerPrefs.GetInt(item.name) == 1 ? false : true);
+            item.transform.GetChild(1).gameObject.SetActive(PlayerPrefs.GetInt(item.name) == 1 ? false : true);
         }
 
         #endregion

@@ -48,6 +48,8 @@ public class UiController : MonoBehaviour {
 
     public GameObject propBtn;
 
+    Coroutine hideMsg;
+
     void Start() {
 
     }
@@ -148,9 +150,11 @@ public class UiController : MonoBehaviour {
 
     public void ShowTips() {
         // Stops any earlier HideMsg so a new tip gets its full 3 s.
-        StopAllCoroutines();
+        if (hideMsg != null) {
+            StopCoroutine(hideMsg);
+        }
         tips.SetActive(true);
-        StartCoroutine(HideMsg());
+        hideMsg = StartCoroutine(HideMsg());
     }
 
     public void ShowHeart() {

@@ -134,6 +134,7 @@ namespace UnityEngine {
             EngineHost.Advance(co);
             return co;
         }
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
         public void StopAllCoroutines() {
             foreach (Coroutine co in EngineHost.coroutines.Where(c => c.owner == this)) co.done = true;
         }
