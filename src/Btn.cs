@@ -78,7 +78,7 @@ public class Btn:MonoBehaviour {
     /// Shared entry for every mode button: with no life left it shows the add-life panel and loads
     /// nothing, otherwise it logs the mode event and loads scene 2.
     /// </summary>
-    private void StartGame(string _fbmsg)
+    private void StartGame(string _eventName)
     {
         if (!LifeController.instance.GetLife())
         {
@@ -86,7 +86,7 @@ public class Btn:MonoBehaviour {
             IniTalkingSdk.Instance.OnEvent("主菜单生命不足弹出广告框");
             return;
         }
-        IniTalkingSdk.Instance.OnEvent(_fbmsg);
+        IniTalkingSdk.Instance.OnEvent(_eventName);
 		pib.SendLogEvent ();
 		ac.PlaySound (3);
         SceneManager.LoadScene(2);
@@ -176,24 +176,24 @@ public class Btn:MonoBehaviour {
         // Only teach mode logs how many lives it used; counts outside 1 to 6 log no count event.
         if (GameObject.Find("GameController").GetComponent<GameController>().Gamemode == GameMode.Teach)
         {
-            string a = string.Empty;
+            string costEvent = string.Empty;
             switch (GameObject.Find("GameController").GetComponent<GameController>().lifeCostInTeachMode)
             {
                 case 1: 
-                    a = "消耗1生命";break;
+                    costEvent = "消耗1生命";break;
                 case 2: 
-                    a = "消耗2生命";break;
+                    costEvent = "消耗2生命";break;
                 case 3: 
-                    a = "消耗3生命";break;
+                    costEvent = "消耗3生命";break;
                 case 4: 
-                    a = "消耗4生命";break;
+                    costEvent = "消耗4生命";break;
                 case 5: 
-                    a = "消耗5生命";break;
+                    costEvent = "消耗5生命";break;
                 case 6: 
-                    a = "消耗6生命";break;
+                    costEvent = "消耗6生命";break;
             }
-            if(a!=string.Empty)
-                IniTalkingSdk.Instance.OnEvent(a);
+            if(costEvent!=string.Empty)
+                IniTalkingSdk.Instance.OnEvent(costEvent);
             IniTalkingSdk.Instance.OnEvent("新手教程结束");
         }
             

@@ -334,16 +334,16 @@ public class GameController : MonoBehaviour {
             // Random 0 to 99, so 25 of 100 values give a bomb and the rest a time prop.
             if (r % 4 == 0)
             {
-                GameObject la = CreateProp(tempPos, bombPropPrefab);
+                GameObject bomb = CreateProp(tempPos, bombPropPrefab);
                 // Half the gap, the same offset CreateProp uses, so the bomb sits at the gap's
                 // midpoint.
-                la.GetComponent<BombProp>().disToCircle = randDis / 2f;
+                bomb.GetComponent<BombProp>().disToCircle = randDis / 2f;
                 if (pc != null)
                 {
-                    la.GetComponent<BombProp>().playerTrans = pc.transform;
+                    bomb.GetComponent<BombProp>().playerTrans = pc.transform;
                 }
                 // Kept in a list so a revive can give bombs the new player transform.
-                bombList.Add(la.GetComponent<BombProp>());
+                bombList.Add(bomb.GetComponent<BombProp>());
             }
             else
             {
@@ -367,13 +367,13 @@ public class GameController : MonoBehaviour {
             {
                 if (r <= 10)
                 {
-                    GameObject la = CreateProp(tempPos, bombPropPrefab);
-                    la.GetComponent<BombProp>().disToCircle = randDis / 2f;
+                    GameObject bomb = CreateProp(tempPos, bombPropPrefab);
+                    bomb.GetComponent<BombProp>().disToCircle = randDis / 2f;
                     if (pc != null)
                     {
-                        la.GetComponent<BombProp>().playerTrans = pc.transform;
+                        bomb.GetComponent<BombProp>().playerTrans = pc.transform;
                     }
-                    bombList.Add(la.GetComponent<BombProp>());
+                    bombList.Add(bomb.GetComponent<BombProp>());
                 }
                 else if (r <= 30)
                 {
@@ -587,12 +587,12 @@ public class GameController : MonoBehaviour {
         uc.RewardPropNumRefresh(0);
         canCreate = true;
         ac.PlaySound(3);
-        GameObject player = Instantiate(effPrefab);
-        player.transform.position = new Vector3(0, pos.y, 0);
+        GameObject egg = Instantiate(effPrefab);
+        egg.transform.position = new Vector3(0, pos.y, 0);
         // Spawning starts over from the starting point, since every ring was removed at game over.
         circlePos = this.pos.position;
-        circleJudgePos = player.transform.position;
-        cf.SetTrans(player.transform);
+        circleJudgePos = egg.transform.position;
+        cf.SetTrans(egg.transform);
         cf.m_GameOver = false;
         if (gameMode == GameMode.TIME)
         {
@@ -620,9 +620,9 @@ public class GameController : MonoBehaviour {
         cf.SetTrans(player.transform);
 
         pc = player.GetComponent<PlayerController>();
-        foreach (Circle da in circleHasCreated)
+        foreach (Circle circle in circleHasCreated)
         {
-            da.PlayerTtrans = player.transform;
+            circle.PlayerTtrans = player.transform;
         }
         AppointPlayer(player.transform);
     }
@@ -742,34 +742,34 @@ public class GameController : MonoBehaviour {
     {
         if (gameMode == GameMode.Teach)
         {
-            string gm=string.Empty;
-            // Only counts of 1 to 6 get a label; anything else leaves gm empty.
+            string costEvent=string.Empty;
+            // Only counts of 1 to 6 get a label; anything else leaves costEvent empty.
             switch (lifeCostInTeachMode)
             {
                 case 1:
-                    gm = "消耗1生命";
+                    costEvent = "消耗1生命";
                     break;
                 case 2:
-                    gm = "消耗2生命";
+                    costEvent = "消耗2生命";
                     break;
                 case 3:
-                    gm = "消耗3生命";
+                    costEvent = "消耗3生命";
                     break;
                 case 4:
-                    gm = "消耗4生命";
+                    costEvent = "消耗4生命";
                     break;
                 case 5:
-                    gm = "消耗5生命";
+                    costEvent = "消耗5生命";
                     break;
                 case 6:
-                    gm = "消耗6生命";
+                    costEvent = "消耗6生命";
                     break;
                 default:
                     break;
             }
-            if (gm != string.Empty)
+            if (costEvent != string.Empty)
             {
-                IniTalkingSdk.Instance.OnEvent(gm);
+                IniTalkingSdk.Instance.OnEvent(costEvent);
             }
         }
     }

@@ -285,16 +285,16 @@ public class PlayerController : MonoBehaviour {
             if (character == ENUM_CHARACTER.PIRATE) {
                 canControl = false;
                 StartCoroutine(AutoUp());
-                Transform my= transform.GetChild(1);
-                my.gameObject.SetActive(true);
-                my.GetComponent<PirateSprite>().SetColorSp((int)colorInt);
+                Transform candy = transform.GetChild(1);
+                candy.gameObject.SetActive(true);
+                candy.GetComponent<PirateSprite>().SetColorSp((int)colorInt);
             }
             else if(character == ENUM_CHARACTER.NINJA || character == ENUM_CHARACTER.WARRIOR || character == ENUM_CHARACTER.PANDA) {
                 Debug.Log(character);
                 canControl = false;
                 StartCoroutine(AutoUp());
-                Transform my = transform.GetChild(1);
-                my.gameObject.SetActive(true);
+                Transform candy = transform.GetChild(1);
+                candy.gameObject.SetActive(true);
             }
         }
     }
@@ -341,13 +341,13 @@ public class PlayerController : MonoBehaviour {
         invisibleTimes = dashTime;
         StartCoroutine(Dashing(dashTime));
         if (character == ENUM_CHARACTER.PIRATE) {
-            Transform m_my= transform.GetChild(1);
-            m_my.gameObject.SetActive(true);
-            m_my.GetComponent<PirateSprite>().SetColorSp((int)colorInt);
+            Transform candy = transform.GetChild(1);
+            candy.gameObject.SetActive(true);
+            candy.GetComponent<PirateSprite>().SetColorSp((int)colorInt);
         }
         else if (character == ENUM_CHARACTER.NINJA || character == ENUM_CHARACTER.WARRIOR || character == ENUM_CHARACTER.PANDA) {
-            Transform m_my = transform.GetChild(1);
-            m_my.gameObject.SetActive(true);
+            Transform candy = transform.GetChild(1);
+            candy.gameObject.SetActive(true);
             ani.SetFloat("colorNum", colorInt);
         }
     }

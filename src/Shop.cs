@@ -56,10 +56,10 @@ public class Shop : MonoBehaviour {
             float dis = Vector2.Distance(startPos, Input.mousePosition);
             // A horizontal drag to the left (start x greater than end x) goes to the next page.
             // The drag must be over 100 pixels in straight-line distance.
-            float positorOrNegator = startPos.x - Input.mousePosition.x > 0 ? 1 : -1;
+            float direction = startPos.x - Input.mousePosition.x > 0 ? 1 : -1;
             startPos = Vector2.zero;
             if (dis > 100f) {
-                if (positorOrNegator > 0) {
+                if (direction > 0) {
                     NextPage();
                 }
                 else {
@@ -152,15 +152,15 @@ public class Shop : MonoBehaviour {
     /// </summary>
     void RefreshCoin() {
         string tempstr = string.Empty;
-        int getCoint = PlayerPrefs.GetInt("Coin");
-        if (getCoint > 9999) {
+        int coin = PlayerPrefs.GetInt("Coin");
+        if (coin > 9999) {
             tempstr = "9999";
             txtCoin.text = tempstr;
             return;
         }
-        int count = getCoint == 0 ? 1 : 0;
-        while (getCoint != 0) {
-            getCoint = getCoint / 10;
+        int count = coin == 0 ? 1 : 0;
+        while (coin != 0) {
+            coin = coin / 10;
             count++;
         }
 
