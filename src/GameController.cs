@@ -527,7 +527,7 @@ public class GameController : MonoBehaviour {
         Rigidbody2D rbody = pc.GetComponent<Rigidbody2D>();
         rbody.gravityScale = 1.5f;
         rbody.simulated = true;
-        rbody.velocity = (Vector2.down * 10f);
+        rbody.velocity = Vector2.down * 10f;
         Destroy(pc.GetComponent<Collider2D>());
         Destroy(pc.gameObject, 0.5f);
         PlayAudioSound(2);

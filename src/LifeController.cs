@@ -29,7 +29,7 @@ public class LifeController : MonoBehaviour
     private void Update()
     {
         // Only counts down while below full; at full the timer stays where it was.
-        if (lifeNum < 5)
+        if (lifeNum < lifeMax)
         {
             nextLifeTime -= Time.deltaTime;
             if (nextLifeTime <= 0)
@@ -73,19 +73,19 @@ public class LifeController : MonoBehaviour
     public bool GetLife()
     {
         // Leaving full health starts a new full 60-second wait.
-        if (lifeNum == 5)
+        if (lifeNum == lifeMax)
         {
             nextLifeTime = 60;
         }
         // The result is whether a life was there to spend; the count never goes below 0.
-        bool a = lifeNum > 0 ? true : false;
+        bool hasLife = lifeNum > 0;
         lifeNum--;
         if (lifeNum < 0)
         {
             lifeNum = 0;
         }
         SavePlayerPrefs();
-        return a;
+        return hasLife;
     }
 
     void Ini()
@@ -137,7 +137,7 @@ public class LifeController : MonoBehaviour
         // across midnight.
         if (dic["Year"] > 0 || dic["Day"] > 0 || dic["Month"] > 0)
         {
-            AddLife(5, 0);
+            AddLife(lifeMax, 0);
             return;
         }
         int sec = (dic["Hour"] * 60 + dic["Minute"]) * 60 + dic["Second"];
@@ -146,7 +146,6 @@ public class LifeController : MonoBehaviour
         // time away only shortens the countdown. Example: 130 s away with 20 s left gives 1 + 1
         // lives and a new countdown of 60 - 110 % 60 = 10, cast to int.
         int addNum = sec - nextLifeTime > 0 ? 1 + (int)(sec - nextLifeTime) / 60 : 0;
-        int minus = sec % 60;
         float cold = (sec - nextLifeTime) > 0 ?
             (60 - (sec - nextLifeTime) % 60) : nextLifeTime - sec;
         AddLife(addNum, (int)cold);
@@ -165,12 +164,12 @@ public class LifeController : MonoBehaviour
     void SetAudio()
     {
         // Only a stored -1 turns sound off; a missing key reads 0 and leaves it on.
-        AudioController.isPlayAudio = PlayerPrefs.GetInt("IsPlayAudio") == -1 ? false : true;
+        AudioController.isPlayAudio = PlayerPrefs.GetInt("IsPlayAudio") != -1;
     }
 
     public void LifeToMax()
     {
-        AddLife(5, 0);
+        AddLife(lifeMax, 0);
     }
     void SavePlayerPrefs()
     {

@@ -149,7 +149,7 @@ public class PlayerController : MonoBehaviour {
     /// </summary>
     public void ChangeMyColor(float colorNum) {
         if (invisibleTimes > 0) {
-            colorInt = (float)colorNum;
+            colorInt = colorNum;
             if (character == ENUM_CHARACTER.PIRATE) {
                 transform.GetChild(1).GetComponent<PirateSprite>().SetColorSp((int)colorInt);
                 if (invisibleTimes < invisibleTwinkleTime) {
@@ -162,7 +162,7 @@ public class PlayerController : MonoBehaviour {
             return;
         }
 
-        colorInt = (float)colorNum;
+        colorInt = colorNum;
         m_Color = colors[(int)colorInt];
         SetColor();
         gc.ChangeCircle();
@@ -176,9 +176,8 @@ public class PlayerController : MonoBehaviour {
                 gc.SetCircleRot(false);
                 if (hitInstance != null)//碰单块出现多个hit预设件
                     return;
-                GameObject tempHit = Instantiate(hitPrefab, c.contacts[0].point, Quaternion.identity);
-                hitInstance = tempHit;
-                Destroy(tempHit, 0.9f);
+                hitInstance = Instantiate(hitPrefab, c.contacts[0].point, Quaternion.identity);
+                Destroy(hitInstance, 0.9f);
             }
             PlayerOver(true, -0.5f);
 

@@ -139,8 +139,8 @@ public class Shop : MonoBehaviour {
 
         //遮罩层的关闭 或者 开启
         foreach (Button item in items) {
-            item.transform.GetChild(0).gameObject.SetActive(PlayerPrefs.GetInt(item.name) == 1 ? false : true);
-            item.transform.GetChild(1).gameObject.SetActive(PlayerPrefs.GetInt(item.name) == 1 ? false : true);
+            item.transform.GetChild(0).gameObject.SetActive(PlayerPrefs.GetInt(item.name) != 1);
+            item.transform.GetChild(1).gameObject.SetActive(PlayerPrefs.GetInt(item.name) != 1);
         }
 
         #endregion
@@ -154,8 +154,7 @@ public class Shop : MonoBehaviour {
         string tempstr = string.Empty;
         int coin = PlayerPrefs.GetInt("Coin");
         if (coin > 9999) {
-            tempstr = "9999";
-            txtCoin.text = tempstr;
+            txtCoin.text = "9999";
             return;
         }
         int count = coin == 0 ? 1 : 0;
