@@ -1,4 +1,4 @@
-// The host: starts the engine stand-in on scene 0 and runs the text commands of HOST.md, one per call.
+// The host: starts the engine stand-in on scene 0 and runs the text commands typed on the console, one per call.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

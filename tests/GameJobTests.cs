@@ -1,4 +1,4 @@
-// Jobs of the game scene (JOBS.md 4-12, 20).
+// Jobs of the game scene.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +20,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job04_PlayerWaitsThenTapsUpThroughSpinningRingsScoringAndDiesOutOfView()
+    public void PlayerWaitsThenTapsUpThroughSpinningRingsScoringAndDiesOutOfView()
     {
         Game("ChallengeBtn");
         Run("wait 1");
@@ -48,7 +48,7 @@ public class GameJobTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void Job05_TimeModeCountsDown30sWithTicksAndTimePropsAddTime(bool pickUp)
+    public void TimeModeCountsDown30sWithTicksAndTimePropsAddTime(bool pickUp)
     {
         Game("TimeBtn");
         Assert.Equal("30", Text("TimeTxt"));
@@ -71,7 +71,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job06_PropModeShowsThePropPanelAndCandyLiftsTheNinjaUntouchable()
+    public void PropModeShowsThePropPanelAndCandyLiftsTheNinjaUntouchable()
     {
         Boot(1, () => { PlayerPrefs.SetInt("FirstPlay", 1); PlayerPrefs.SetString("LastCharacter", "ChaNinja"); });
         Run("tap", "wait 0.1", "click PropBtn", "wait 0.1");
@@ -88,7 +88,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job07_PropPanelBrowsesTheFourPropsAndClosesToItsTipButton()
+    public void PropPanelBrowsesTheFourPropsAndClosesToItsTipButton()
     {
         Boot(1, () => PlayerPrefs.SetInt("FirstPlay", 1));
         Run("tap", "wait 0.1", "click PropBtn", "wait 0.1");
@@ -107,7 +107,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job08_TeachModeRefillsLivesAndReplaysFromTheEggWithoutALife()
+    public void TeachModeRefillsLivesAndReplaysFromTheEggWithoutALife()
     {
         Boot(1, SavedLives(2));
         Run("wait 3.7");
@@ -129,7 +129,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job09_FirstDeathRevivesByVideoThenTheAddScoreVideoDashes()
+    public void FirstDeathRevivesByVideoThenTheAddScoreVideoDashes()
     {
         Game("ChallengeBtn", 2);
         Assert.True(TapUntil("RebornPnl"));
@@ -153,7 +153,7 @@ public class GameJobTests
     [Theory]
     [InlineData(5)]
     [InlineData(1)]
-    public void Job10_GameOverKeepsTheBestAddsCoinsAndShowsLivesLeft(int lives)
+    public void GameOverKeepsTheBestAddsCoinsAndShowsLivesLeft(int lives)
     {
         ScoreOneAndGiveUp(lives);
         Assert.Equal("1", Text("NowTxt"));
@@ -168,7 +168,7 @@ public class GameJobTests
     [Theory]
     [InlineData(5)]
     [InlineData(1)]
-    public void Job11_AgainSpendsALifeAndHatchesANewRunOrAsksForLives(int lives)
+    public void AgainSpendsALifeAndHatchesANewRunOrAsksForLives(int lives)
     {
         ScoreOneAndGiveUp(lives);
         Run("click AgainBtn", "wait 0.5");
@@ -184,7 +184,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job12_MenuButtonGoesBackToTheMenuAtNormalSpeed()
+    public void MenuButtonGoesBackToTheMenuAtNormalSpeed()
     {
         ScoreOneAndGiveUp(5);
         Run("click MenuBtn", "wait 0.1");
@@ -193,7 +193,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void Job20_UsePanelGivesAPowerUpAndLeavesThePlayerWaitingForATap()
+    public void UsePanelGivesAPowerUpAndLeavesThePlayerWaitingForATap()
     {
         Game("ChallengeBtn");
         Run("tap", "click UseBtn");

@@ -1,4 +1,4 @@
-// Jobs reached from the splash and the menu (JOBS.md 1-3, 13-19, 21).
+// Jobs reached from the splash and the menu.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +11,7 @@ public class MenuJobTests
     [InlineData(false, false)]
     [InlineData(true, false)]
     [InlineData(false, true)]
-    public void Job01_SplashFadesThenOpensMenuOrTeachOnFirstLaunch(bool playedBefore, bool tap)
+    public void SplashFadesThenOpensMenuOrTeachOnFirstLaunch(bool playedBefore, bool tap)
     {
         Boot(1, playedBefore ? () => PlayerPrefs.SetInt("FirstPlay", 1) : null);
         Run("wait 1");
@@ -28,7 +28,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job02_LivesAreSpentRefilledShownAndKeptAcrossARestart()
+    public void LivesAreSpentRefilledShownAndKeptAcrossARestart()
     {
         Menu();
         Assert.Equal("5", Text("LifeTxt"));
@@ -51,7 +51,7 @@ public class MenuJobTests
     [InlineData("TimeBtn", 3, GameMode.TIME)]
     [InlineData("PropBtn", 3, GameMode.PROP)]
     [InlineData("PropBtn", 0, null)]
-    public void Job03_ModeButtonSpendsALifeAndOpensThatModeOrTheAddLifePanel(string button, int lives, GameMode? mode)
+    public void ModeButtonSpendsALifeAndOpensThatModeOrTheAddLifePanel(string button, int lives, GameMode? mode)
     {
         Menu(1, SavedLives(lives));
         Run("click " + button, "wait 0.5");
@@ -68,7 +68,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job13_RankingOpensAfterItsAnimationWithTheThreeBests()
+    public void RankingOpensAfterItsAnimationWithTheThreeBests()
     {
         Menu(1, () => { PlayerPrefs.SetInt("MaxScoreProp", 7); PlayerPrefs.SetInt("MaxScoreTime", 8); PlayerPrefs.SetInt("MaxScore", 9); });
         Run("click RankBtn");
@@ -84,7 +84,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job14_ShopSellsAndSelectsCharactersForTheNextGame()
+    public void ShopSellsAndSelectsCharactersForTheNextGame()
     {
         Menu(1, () => PlayerPrefs.SetInt("Coin", 120));
         Run("click ShopBtn");
@@ -106,7 +106,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job15_SoundButtonSavesTheChoiceAndTheAdPanelMutesOnlyForItself()
+    public void SoundButtonSavesTheChoiceAndTheAdPanelMutesOnlyForItself()
     {
         Menu();
         AudioSource music = Find("Music").GetComponent<AudioSource>();
@@ -130,7 +130,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job16_ShareSendsTheScreenshotOnceUntilTheAppHasFocusAgain()
+    public void ShareSendsTheScreenshotOnceUntilTheAppHasFocusAgain()
     {
         Menu();
         Run("click ShareBtn", "wait 0.5");
@@ -144,7 +144,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job17_MenuCharacterSwapsToAnotherPictureWithASound()
+    public void MenuCharacterSwapsToAnotherPictureWithASound()
     {
         Menu();
         Image face = Find("PlayerImg").GetComponent<Image>();
@@ -159,7 +159,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job18_AdButtonOpensTheAdPanelAndLogsIt()
+    public void AdButtonOpensTheAdPanelAndLogsIt()
     {
         Menu();
         Run("click AdBtn");
@@ -170,7 +170,7 @@ public class MenuJobTests
     [Theory]
     [InlineData("key Escape")]
     [InlineData("click QuitBtn")]
-    public void Job19_BackKeyOrQuitButtonEndsTheAppSavingLivesAndSettings(string command)
+    public void BackKeyOrQuitButtonEndsTheAppSavingLivesAndSettings(string command)
     {
         Menu();
         Run("click AudioBtn");
@@ -181,7 +181,7 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void Job21_PressedModeTextIsRedDartsSpinWithUprightTipGrassTipShowsOnGrass()
+    public void PressedModeTextIsRedDartsSpinWithUprightTipGrassTipShowsOnGrass()
     {
         Menu();
         Transform darts = Find("Darts").transform;
