@@ -31,14 +31,14 @@ public class PropDescribeBtn : MonoBehaviour
     /// <summary>
     /// 更改道具界面的参数
     /// </summary>
-    void ChangeDescribe(int m_Index)
+    void ChangeDescribe(int _index)
     {
         Dictionary<string, object> eve = new Dictionary<string, object>();
-        eve["道具类型"] = nameStrs[m_Index];
+        eve["道具类型"] = nameStrs[_index];
         IniTalkingSdk.Instance.OnEvent("道具介绍",eve);
-        m_Image.sprite = m_PropSp[m_Index];
-        m_DescribeTxt.text = describeStrs[m_Index];
-        m_DescribeName.text = nameStrs[m_Index];
+        m_Image.sprite = m_PropSp[_index];
+        m_DescribeTxt.text = describeStrs[_index];
+        m_DescribeName.text = nameStrs[_index];
     }
     /// <summary>
     /// 按钮
